@@ -1,0 +1,34 @@
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Cyvatra.Libraries.CSharp.Prices.Tests;
+
+public class JsonConverterTests
+{
+    private class Holder
+    {
+        public Price? P { get; set; }
+    }
+
+    private static Holder Read(string json, JsonConverter converter) => JsonConvert.DeserializeObject<Holder>(json, converter);
+
+    [Fact]
+    public void MinorUnitsConverterWritesAndReadsBack()
+    {
+        var json = JsonConvert.SerializeObject(new Holder { P = new Price(1234L) }, Price.NullableJsonConverter);
+        Assert.Equal("{\"P\":1234}", json);
+        Assert.Equal(new Price(1234L), Read(json, Price.NullableJsonConverter).P);
+        Assert.Null(Read("{\"P\":null}", Price.NullableJsonConverter).P);
+        Assert.Throws<JsonException>(() => Read("{\"P\":\"abc\"}", Price.NullableJsonConverter));
+    }
+
+    [Fact]
+    public void FloatConverterWritesAndReadsBack()
+    {
+        var json = JsonConvert.SerializeObject(new Holder { P = new Price(1234L) }, Price.NullableFloatJsonConverter);
+        Assert.Equal("{\"P\":12.34}", json);
+        Assert.Equal(new Price(1234L), Read(json, Price.NullableFloatJsonConverter).P);
+        Assert.Equal(new Price(1234L), Read("{\"P\":\"12,34\"}", Price.NullableFloatJsonConverter).P);
+        Assert.Throws<JsonException>(() => Read("{\"P\":\"abc\"}", Price.NullableFloatJsonConverter));
+    }
+}

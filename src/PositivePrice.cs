@@ -13,10 +13,10 @@ public struct PositivePrice
     {
         var newValue = Math.Abs(value);
 
-        _decimal = (long)Math.Floor(newValue);
-        // Fraction part is truncated, not rounded: 12.349 gives Float 34.
-        _float = (long)Math.Floor((newValue - Math.Floor(newValue)) * 100);
         this.value = new Fraction(newValue, 2);
+        // Fraction part is truncated, not rounded: 12.349 gives Float 34.
+        _decimal = this.value.MinorFormat / 100;
+        _float = this.value.MinorFormat % 100;
     }
 
     public PositivePrice(long minorPrice)

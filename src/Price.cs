@@ -15,20 +15,10 @@ public struct Price
 {
     public Price(double value)
     {
-        // Truncates toward zero so -12.34 gives Decimal -12 and Float 34 rather than -13 and 66.
-        if (value < 0)
-        {
-            _decimal = (long)Math.Ceiling(value);
-        }
-        else
-        {
-            _decimal = (long)Math.Floor(value);
-        }
-
-        var rest = Math.Abs(value);
-
-        _float = (long)Math.Floor((rest - Math.Floor(rest)) * 100);
         this.value = new Fraction(value, 2);
+        // Truncates toward zero so -12.34 gives Decimal -12 and Float 34 rather than -13 and 66.
+        _decimal = this.value.MinorFormat / 100;
+        _float = Math.Abs(this.value.MinorFormat) % 100;
     }
 
     public Price(long minorPrice)
@@ -61,7 +51,7 @@ public struct Price
     }
 
     public Price(Price source)
-        : this(source._decimal, source._float)
+        : this(source.MinorFormat)
     {
     }
 

@@ -1,3 +1,4 @@
+using System;
 using Cyvatra.Libraries.CSharp.Fractions;
 using Cyvatra.Libraries.CSharp.Prices;
 using Xunit;
@@ -13,6 +14,27 @@ public class PriceTests
         Assert.Equal((-12L, 34L), (fromMinor.Decimal, fromMinor.Float));
         Assert.Equal(-350, new Price(-3, 50).MinorFormat);
         Assert.Equal(long.MinValue + 1, new Price(long.MinValue).MinorFormat);
+    }
+
+    [Theory]
+    [InlineData(12.34, 12, 34, 1234)]
+    [InlineData(-12.34, -12, 34, -1234)]
+    [InlineData(19.99, 19, 99, 1999)]
+    [InlineData(1.15, 1, 15, 115)]
+    [InlineData(12.349, 12, 34, 1234)]
+    public void DoubleConstructorsAgreeWithTheAmount(double value, long @decimal, long @float, long minor)
+    {
+        var price = new Price(value);
+        Assert.Equal((@decimal, @float, minor), (price.Decimal, price.Float, price.MinorFormat));
+        var positive = new PositivePrice(value);
+        Assert.Equal((Math.Abs(@decimal), @float, Math.Abs(minor)), (positive.Decimal, positive.Float, positive.MinorFormat));
+    }
+
+    [Fact]
+    public void CopyEqualsItsSource()
+    {
+        var source = new Price(-50L);
+        Assert.Equal(source, new Price(source));
     }
 
     [Fact]
@@ -50,7 +72,7 @@ public class PriceTests
         Assert.Equal(new Price(-5L), Price.NullablePriceFromMinor("-5"));
         Assert.Null(Price.NullablePriceFromMinor("null"));
         Assert.Null(Price.NullablePriceFromMinor("x"));
-        Assert.Throws<System.FormatException>(() => Price.PriceFromMinor("x"));
+        Assert.Throws<FormatException>(() => Price.PriceFromMinor("x"));
     }
 
     [Fact]

@@ -23,7 +23,8 @@ internal class NullableFloatPriceJsonConverter : JsonConverter<Price?>
             throw new JsonException("Price can't be null.");
         }
 
-        if (JsonToken.Float == reader.TokenType || JsonToken.String == reader.TokenType)
+        if (JsonToken.Float == reader.TokenType || JsonToken.Integer == reader.TokenType
+            || JsonToken.String == reader.TokenType)
         {
             // A comma decimal separator is accepted by turning it into a dot before parsing with
             // the invariant culture.

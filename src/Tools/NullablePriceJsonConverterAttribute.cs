@@ -3,12 +3,12 @@ using System.Text.Json.Serialization;
 namespace Cyvatra.Libraries.CSharp.Prices.Tools;
 
 /// <summary>
-/// For System.Text.Json attribute use; it names the Newtonsoft-based converter type.
+/// For System.Text.Json attribute use on a Price? property: reads and writes whole minor units.
 /// </summary>
 public class NullablePriceJsonConverterAttribute : JsonConverterAttribute
 {
     public NullablePriceJsonConverterAttribute()
-        : base(typeof(NullablePriceJsonConverter))
+        : base(typeof(NullablePriceSystemTextJsonConverter))
     {
     }
 }

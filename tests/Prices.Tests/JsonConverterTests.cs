@@ -1,3 +1,5 @@
+using JsonSerializer = System.Text.Json.JsonSerializer;
+using Cyvatra.Libraries.CSharp.Prices.Tools;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -7,6 +9,12 @@ public class JsonConverterTests
 {
     private class Holder
     {
+        public Price? P { get; set; }
+    }
+
+    public class AttributedHolder
+    {
+        [NullablePriceJsonConverter]
         public Price? P { get; set; }
     }
 
@@ -29,6 +37,19 @@ public class JsonConverterTests
         Assert.Equal("{\"P\":12.34}", json);
         Assert.Equal(new Price(1234L), Read(json, Price.NullableFloatJsonConverter).P);
         Assert.Equal(new Price(1234L), Read("{\"P\":\"12,34\"}", Price.NullableFloatJsonConverter).P);
+        Assert.Equal(new Price(1200L), Read("{\"P\":12}", Price.NullableFloatJsonConverter).P);
         Assert.Throws<JsonException>(() => Read("{\"P\":\"abc\"}", Price.NullableFloatJsonConverter));
+    }
+
+    [Fact]
+    public void AttributeConvertsWithSystemTextJson()
+    {
+        foreach (var (price, json) in new[] { ((Price?)new Price(1234L), "{\"P\":1234}"), (null, "{\"P\":null}") })
+        {
+            Assert.Equal(json, JsonSerializer.Serialize(new AttributedHolder { P = price }));
+            Assert.Equal(price, JsonSerializer.Deserialize<AttributedHolder>(json).P);
+        }
+
+        Assert.Throws<System.Text.Json.JsonException>(() => JsonSerializer.Deserialize<AttributedHolder>("{\"P\":\"abc\"}"));
     }
 }

@@ -1,7 +1,7 @@
-using JsonSerializer = System.Text.Json.JsonSerializer;
 using Cyvatra.Libraries.CSharp.Prices.Tools;
 using Newtonsoft.Json;
 using Xunit;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace Cyvatra.Libraries.CSharp.Prices.Tests;
 

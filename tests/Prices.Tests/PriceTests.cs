@@ -1,6 +1,5 @@
 using System;
 using Cyvatra.Libraries.CSharp.Fractions;
-using Cyvatra.Libraries.CSharp.Prices;
 using Xunit;
 
 namespace Cyvatra.Libraries.CSharp.Prices.Tests;

@@ -82,9 +82,9 @@ public struct Price
     private void SetValue()
     {
         // Same sign rule as the two-part constructor: a negative Decimal makes the whole amount
-        // negative.
+        // negative; a zero Decimal keeps the sign of the current amount, so -0.50 stays negative.
         long minorPrice = Math.Abs(_decimal) * 100+ _float;
-        if (_decimal < 0)
+        if (_decimal < 0 || (_decimal == 0 && value.MinorFormat < 0))
         {
             minorPrice *= -1;
         }

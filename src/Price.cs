@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using Cyvatra.Libraries.CSharp.Fractions;
 using Cyvatra.Libraries.CSharp.Prices.Tools;
 using Newtonsoft.Json;
-using Formatting = Newtonsoft.Json.Formatting;
 
 namespace Cyvatra.Libraries.CSharp.Prices;
 

@@ -23,13 +23,13 @@ internal class NullablePriceJsonConverter : JsonConverter<Price?>
         // Numbers quoted as strings are accepted too; decimal tokens such as 12.34 are rejected.
         if (JsonToken.Integer == reader.TokenType || JsonToken.String == reader.TokenType)
         {
-            var v = reader.Value?.ToString();
-            if (v == null)
+            var value = reader.Value?.ToString();
+            if (value == null)
             {
                 return null;
             }
 
-            if (!long.TryParse(v, out var minorPrice))
+            if (!long.TryParse(value, out var minorPrice))
             {
                 throw new JsonException("Price must be number.");
             }

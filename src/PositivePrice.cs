@@ -11,9 +11,7 @@ public struct PositivePrice
 {
     public PositivePrice(double value)
     {
-        var newValue = Math.Abs(value);
-
-        this.value = new Fraction(newValue, 2);
+        this.value = new Fraction(Math.Abs(value), 2);
         // Fraction part is truncated, not rounded: 12.349 gives Float 34.
         _decimal = this.value.MinorFormat / 100;
         _float = this.value.MinorFormat % 100;
@@ -30,7 +28,7 @@ public struct PositivePrice
 
         var newValue = Math.Abs(minorPrice);
         _decimal = newValue / 100;
-        _float = Math.Abs(newValue) % 100;
+        _float = newValue % 100;
         this.value = new Fraction(newValue, 2);
     }
 
@@ -39,7 +37,7 @@ public struct PositivePrice
         // Both parts are taken as magnitudes: (-3, 50) becomes 350 minor units.
         this._decimal = Math.Abs(@decimal);
         this._float = Math.Abs(@float);
-        var minorPrice = Math.Abs(_decimal) * 100 + _float;
+        var minorPrice = _decimal * 100 + _float;
         this.value = new Fraction(minorPrice, 2);
     }
 
@@ -117,7 +115,7 @@ public struct PositivePrice
         // Enum value is the percent: Vat20 multiplies by 1.2 through double, and the cents are
         // truncated.
         double vatDouble = (int)vat / 100.0;
-        return (PositivePrice)((1.0 + vatDouble) * (double)this);
+        return (1.0 + vatDouble) * this;
     }
 
     private Fraction value;
@@ -126,8 +124,7 @@ public struct PositivePrice
 
     public static PositivePrice PositivePriceFromMinor(string value)
     {
-        long minor = long.Parse(value);
-        return new PositivePrice(minor);
+        return new PositivePrice(long.Parse(value));
     }
 
     public static PositivePrice? NullablePositivePriceFromMinor(string value)

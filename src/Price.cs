@@ -123,7 +123,7 @@ public struct Price
         double vatDouble = (int)vat / 100.0;
         // Enum value is the percent; the product goes through double and is truncated to whole
         // minor units.
-        return (Price)((1.0 + vatDouble) * (double)this);
+        return (1.0 + vatDouble) * this;
     }
 
     private Fraction value;
@@ -132,8 +132,7 @@ public struct Price
 
     public static Price PriceFromMinor(string value)
     {
-        long minor = long.Parse(value);
-        return PriceFromMinor(minor);
+        return PriceFromMinor(long.Parse(value));
     }
 
     public static Price PriceFromMinor(long minor)

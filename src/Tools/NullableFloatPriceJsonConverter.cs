@@ -33,9 +33,7 @@ internal class NullableFloatPriceJsonConverter : JsonConverter<Price?>
                 return null;
             }
 
-            CultureInfo culture = CultureInfo.InvariantCulture;
-
-            if (!double.TryParse(value, culture, out double price))
+            if (!double.TryParse(value, CultureInfo.InvariantCulture, out double price))
             {
                 throw new JsonException("Price must be number.");
             }

@@ -38,8 +38,7 @@ internal class PriceBinder : IModelBinder
         // The raw value is recorded so it can be shown again alongside validation errors.
         context.ModelState.SetModelValue(modelName, modelValueResult);
         // Only the first value is used when the key repeats.
-        var modelValue = modelValueResult.FirstValue;
-        return modelValue;
+        return modelValueResult.FirstValue;
     }
 
     private bool TryParseValue(ModelBindingContext context, out Price? parsedPrice)
@@ -56,8 +55,7 @@ internal class PriceBinder : IModelBinder
         // Decimal input such as "12.34" is rejected; only whole minor units bind.
         if (!long.TryParse(modelValue, out var minorPrice))
         {
-            var message = "Value must be a Price.";
-            context.ModelState.TryAddModelError(context.ModelName, message);
+            context.ModelState.TryAddModelError(context.ModelName, "Value must be a Price.");
             return false;
         }
 
@@ -69,8 +67,7 @@ internal class PriceBinder : IModelBinder
     {
         if (typeof(Price) == context.ModelType)
         {
-            var message = "Value must be not null.";
-            context.ModelState.TryAddModelError(context.ModelName, message);
+            context.ModelState.TryAddModelError(context.ModelName, "Value must be not null.");
             return false;
         }
 

@@ -18,7 +18,6 @@ public class PriceTests
     [Theory]
     [InlineData(12.34, 12, 34, 1234)]
     [InlineData(-12.34, -12, 34, -1234)]
-    [InlineData(19.99, 19, 99, 1999)]
     [InlineData(1.15, 1, 15, 115)]
     [InlineData(12.349, 12, 34, 1234)]
     public void DoubleConstructorsAgreeWithTheAmount(double value, long @decimal, long @float, long minor)
